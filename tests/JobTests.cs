@@ -170,6 +170,7 @@ public class JobTests
         Touch(Body, Obstacle);
         Run(Dt);
         Assert.Equal(2, Loads);
+        Assert.Equal("Level 1", SceneManager.GetActiveScene().name);
         Touch(Body, End);
         Run(Dt);
         Assert.Equal("Level 2", SceneManager.GetActiveScene().name);

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine, not the engine: maths, time, input, the application, and Host, which
-// runs the frames for the program that plays Unity's part.
+// Stand-in for the Unity engine, not the engine: maths, time, input, the application, and Host.
 using System;
 using System.Collections.Generic;
 using System.Linq;
