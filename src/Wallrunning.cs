@@ -24,9 +24,8 @@ public class Wallrunning : MonoBehaviour
                 player.ResetVelocityOnWallJump(other.transform);
                 // Mouse look is off during the run so it does not overwrite the camera tilt.
                 mouse.ableToRotate = false;
-                // Left sets an absolute roll while right adds a relative roll; exit undoes both by
-                // rotating back the same amount.
-                FPSCam.localRotation = Quaternion.Euler(0f,0f, -WallRunTurnAmount);
+                // Each side adds a relative roll; exit undoes it by rotating back the same amount.
+                FPSCam.Rotate(0 ,0 ,-WallRunTurnAmount);
             }
 
             if (transform.CompareTag("WallRunRight"))

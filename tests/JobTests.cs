@@ -41,8 +41,9 @@ public class JobTests
         FindObjectOfType<Start>().StartGame();
         Run(Dt);
         Assert.Equal("Level 1", SceneManager.GetActiveScene().name);
-        Assert.Same(music, FindObjectOfType<MUZICA>());
         Assert.Null(FindObjectOfType<Start>());
+        Play(0, Dt);
+        Assert.Same(music, Assert.Single(FindObjectsOfType<MUZICA>()));
         FindObjectOfType<Quit>().quit();
         Assert.Equal("Quit", log.ToString().Trim());
         Assert.True(Application.quitCalled);

@@ -110,7 +110,6 @@ public static class Application
 {
     public static int targetFrameRate = -1;
 
-    // Read by the host.
     public static bool quitCalled { get; internal set; }
 
     public static void Quit() => quitCalled = true;
@@ -157,7 +156,6 @@ public static class Host
         Input.buttonsDown.Clear();
     }
 
-    // A fresh world, for each test.
     public static void Reset()
     {
         GameObject.all.Clear();

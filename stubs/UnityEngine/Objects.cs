@@ -11,8 +11,12 @@ public class Object
 {
     public string name;
 
-    public static T FindObjectOfType<T>() where T : Object =>
-        GameObject.all.Where(g => g.activeSelf).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+    public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+
+    public static T[] FindObjectsOfType<T>() where T : Object =>
+        GameObject.all.Where(g => g.activeSelf).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
+
+    public static void Destroy(Object obj) => GameObject.all.Remove((GameObject)obj);
 
     public static void DontDestroyOnLoad(Object target) =>
         (target as GameObject ?? ((Component)target).gameObject).kept = true;
