@@ -1,4 +1,4 @@
-// The start: plays Unity's part for the scripts of src/. It builds the scenes in code, sets input as
+// Plays Unity's part for the scripts of src/. It builds the scenes in code, sets input as
 // the keyboard and mouse would, sends the triggers that physics would, and runs the frames.
 using UnityEngine;
 using UnityEngine.SceneManagement;

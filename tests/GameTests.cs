@@ -6,11 +6,11 @@ using static Example;
 using static UnityEngine.Object;
 
 // One class, so that the tests run one at a time on the static stand-in, each in a fresh world.
-public class JobTests
+public class GameTests
 {
     static Transform Rig => Player.transform;
 
-    public JobTests()
+    public GameTests()
     {
         Host.Reset();
         SetUp();
